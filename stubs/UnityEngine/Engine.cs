@@ -41,11 +41,7 @@ namespace UnityEngine
         }
 
         // Takes an object that was built for copying (a prefab) out of the scene, with its children.
-        public static GameObject Prefab(GameObject root)
-        {
-            Remove(root);
-            return root;
-        }
+        public static void Prefab(GameObject root) => Remove(root);
 
         static void Remove(GameObject obj)
         {

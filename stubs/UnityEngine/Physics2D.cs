@@ -85,8 +85,7 @@ namespace UnityEngine
         // One fixed step: gravity, motion, and bodies pushed out of the solid colliders they entered.
         internal static void Step(float step)
         {
-            List<Collider2D> colliders = Engine.Colliders().ToList();
-            List<Collider2D> walls = colliders.Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() == null).ToList();
+            List<Collider2D> walls = Engine.Colliders().Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() == null).ToList();
             foreach(Rigidbody2D body in Engine.Live().Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
             {
                 body.velocity += gravity * step;
