@@ -91,9 +91,11 @@ namespace UnityEngine
                 body.velocity += gravity * step;
                 body.transform.position += new Vector3(body.velocity.x, body.velocity.y, 0) * step;
                 Collider2D box = body.gameObject.components.OfType<Collider2D>().FirstOrDefault(c => !c.isTrigger);
+                if(box == null)
+                    continue;
                 foreach(Collider2D wall in walls)
                 {
-                    Vector2 depth = box == null ? new Vector2() : box.Overlap(wall);
+                    Vector2 depth = box.Overlap(wall);
                     if(depth.x <= 0 || depth.y <= 0)
                         continue;
                     Vector3 position = body.transform.position;
