@@ -179,8 +179,6 @@ public class CommandMenu : MonoBehaviour
                             clicked = "Walk";
                         else
                             clicked = "Run";
-                        // Nothing stops currentSlot reaching 10; an eleventh add indexes past the
-                        // table and throws.
                         AddToTable();
                     }
                 }
@@ -280,10 +278,14 @@ public class CommandMenu : MonoBehaviour
         // Cleared before storing so the same click is not processed again on the next frame.
         clicked = " ";//It was double Real clicked....
 
-        CommandTable[currentSlot,0] = type;
-        CommandTable[currentSlot,1] = modifier;
+        // A full table of ten rows takes no more.
+        if(currentSlot < CommandTable.GetLength(0))
+        {
+            CommandTable[currentSlot,0] = type;
+            CommandTable[currentSlot,1] = modifier;
 
-        currentSlot++;
+            currentSlot++;
+        }
 
         // Adding from a sub-menu also closes it and clears the walk flag.
         if(subMenu)
@@ -327,7 +329,7 @@ public class CommandMenu : MonoBehaviour
         if(inUse)
         {
             transform.position = new Vector3(Camera.transform.position.x,100,transform.position.z);
-            SideBar.transform.position = new Vector3(Camera.transform.position.x, 100, transform.position.y);           
+            SideBar.transform.position = new Vector3(Camera.transform.position.x, 100, transform.position.z);           
             inUse = false;
 
             //Reseting variables and stuff to make sure the calls will act fresh.

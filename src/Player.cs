@@ -21,6 +21,7 @@ public class Player : MonoBehaviour
     float groundRadius = 0.2f;
     public LayerMask whatIsGround;
     public bool inMenu = false;
+    GameObject questionMark;
 
 
     // Start is called before the first frame update
@@ -67,6 +68,15 @@ public class Player : MonoBehaviour
     // Update is called once per frame
     void Update()
     {            
+        // The dog's QuestionMark shows while the player touches it; Q is read here, as a trigger
+        // callback misses presses on frames without a physics step.
+        if(!inMenu && questionMark != null && questionMark.activeSelf && Input.GetKeyDown(KeyCode.Q))
+        {
+            inMenu = true;
+            DogAttributes.GetComponent<MenuScript>().inUse = true;
+            questionMark.SetActive(false);
+        }
+
         if(!inMenu)
         {
             // grounded comes from FixedUpdate, so it can be up to one physics step old.
@@ -120,14 +130,7 @@ public class Player : MonoBehaviour
             // The dog must have a child named "QuestionMark" or Find returns null and this throws.
             target = other.transform.Find("QuestionMark").gameObject;
             target.SetActive(true);
-
-            // Key checks in a trigger callback can miss presses on frames without a physics step.
-            if(Input.GetKeyDown(KeyCode.Q))
-            {
-                inMenu = true;
-                DogAttributes.GetComponent<MenuScript>().inUse = true;
-                target.SetActive(false);
-            }
+            questionMark = target;
         }  
     }
 
