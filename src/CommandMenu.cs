@@ -77,7 +77,7 @@ public class CommandMenu : MonoBehaviour
                         break;
                     case 2:
 
-                        string leapDirection = "aaaaa";
+                        string leapDirection;
                         // Leap modifier 0 means Up; any other value is shown as Right.
                         if(CommandTable[i,1] == 0)
                             leapDirection = "Up";
@@ -171,8 +171,7 @@ public class CommandMenu : MonoBehaviour
                     //Go
                     else if(clicked == "Ok")
                     {
-                        int teste = Convert.ToInt32(NumberMenu.transform.GetChild(1).GetComponent<TextMesh>().text);
-                        modifier = teste;
+                        modifier = Convert.ToInt32(NumberMenu.transform.GetChild(1).GetComponent<TextMesh>().text);
                         // clicked is rewritten back to the command name because AddToTable maps
                         // the type from clicked, not from the walk flag.
                         if(walk)

@@ -117,11 +117,9 @@ public class MenuScript : MonoBehaviour
                 //Back
                 if(Input.GetKeyDown(KeyCode.Escape))
                 {
-                    GameObject Player;
                     // Found by name, unlike the tag lookups elsewhere, so the player object must
                     // be called "Player".
-                    Player = GameObject.Find("Player");
-                    Player.GetComponent<Player>().inMenu = false;
+                    GameObject.Find("Player").GetComponent<Player>().inMenu = false;
                     inUse = false;
                     MoveUp();
                     selected = 0;

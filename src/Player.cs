@@ -37,7 +37,7 @@ public class Player : MonoBehaviour
     void FixedUpdate()
     {
         //Fits the character to the ground
-        grounded = (bool)Physics2D.OverlapCircle(GroundCheck.position, groundRadius, whatIsGround);
+        grounded = Physics2D.OverlapCircle(GroundCheck.position, groundRadius, whatIsGround);
         
 
 
@@ -115,9 +115,7 @@ public class Player : MonoBehaviour
                 // Set before opening so movement stops at once; CommandMenu clears it on close.
                 inMenu = true;
 
-                GameObject command;
-                command = GameObject.FindGameObjectWithTag("Command");
-                command.GetComponent<CommandMenu>().MoveWindow();
+                GameObject.FindGameObjectWithTag("Command").GetComponent<CommandMenu>().MoveWindow();
             }
         }
     }
@@ -138,9 +136,7 @@ public class Player : MonoBehaviour
     {
         if(other.gameObject.tag == "Dog")
         {
-            GameObject target;
-            target = other.transform.Find("QuestionMark").gameObject;
-            target.SetActive(false);
+            other.transform.Find("QuestionMark").gameObject.SetActive(false);
         }
     }
 
