@@ -153,18 +153,18 @@ public class CommandMenu : MonoBehaviour
                     {
                         // Convert.ToInt32 throws if the picker text is not a whole number, so that
                         // label must start as a number.
-                        int teste = Convert.ToInt32(NumberMenu.transform.GetChild(1).GetComponent<TextMesh>().text);
-                        teste++;
-                        NumberMenu.transform.GetChild(1).GetComponent<TextMesh>().text = teste.ToString();
+                        int number = Convert.ToInt32(NumberMenu.transform.GetChild(1).GetComponent<TextMesh>().text);
+                        number++;
+                        NumberMenu.transform.GetChild(1).GetComponent<TextMesh>().text = number.ToString();
 
                         clicked = " ";
                     }
                     //Minus
                     else if(clicked == "Minus")
                     {
-                        int teste = Convert.ToInt32(NumberMenu.transform.GetChild(1).GetComponent<TextMesh>().text);
-                        teste--;
-                        NumberMenu.transform.GetChild(1).GetComponent<TextMesh>().text = teste.ToString();
+                        int number = Convert.ToInt32(NumberMenu.transform.GetChild(1).GetComponent<TextMesh>().text);
+                        number--;
+                        NumberMenu.transform.GetChild(1).GetComponent<TextMesh>().text = number.ToString();
 
                         clicked = " ";
                     }
