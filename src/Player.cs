@@ -124,11 +124,9 @@ public class Player : MonoBehaviour
     {
         if(other.gameObject.tag == "Dog" && !inMenu)
         {
-            GameObject target;
             // The dog must have a child named "QuestionMark" or Find returns null and this throws.
-            target = other.transform.Find("QuestionMark").gameObject;
-            target.SetActive(true);
-            questionMark = target;
+            questionMark = other.transform.Find("QuestionMark").gameObject;
+            questionMark.SetActive(true);
         }  
     }
 
